@@ -1,0 +1,48 @@
+namespace CadastralIndex.Panels
+{
+    partial class DistrictsDisplayControl
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                TitleFont.Dispose();
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // DistrictsDisplay
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.DoubleBuffered = true;
+            this.Name = "DistrictsDisplay";
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.DistrictsDisplay_Paint);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+    }
+}
