@@ -69,7 +69,7 @@ namespace CadastralIndex
         {
             // try to register
 
-            var F = new RegistrationForm();
+            var F = new KeyForm();
             F.ShowDialog(this);
 
             if(!SearchEngine.IsDemo)

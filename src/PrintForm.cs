@@ -7,6 +7,8 @@ using System.Windows.Forms;
 
 namespace CadastralIndex
 {
+    public delegate void ScaleEventHandler(object sender, ScaleEventArgs e);
+
     public class ScaleEventArgs : EventArgs
     {
         public float Scale { get; private set; }
