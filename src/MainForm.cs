@@ -86,11 +86,16 @@ namespace CadastralIndex
             }
         }
         /// <summary>
-        /// May be raised off the UI thread; unlike the other engine handlers it does not marshal to
-        /// the UI thread before touching the header.
+        /// Raised off the UI thread by the update check, so like the other engine handlers it
+        /// marshals to the UI thread before touching the header.
         /// </summary>
         void Engine_OnUpdateAvailable(object sender, EventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new EventHandler(Engine_OnUpdateAvailable), sender, e);
+                return;
+            }
             headerControl1.ShowUpdateLink = true;
         }
 

@@ -27,8 +27,6 @@ namespace CadastralIndex.Panels
             Controls.Add(LogText);
         }
 
-        public string LogLines => LogText.Text;
-
         /// <summary>
         /// Reads the whole log, sharing the file with a writer, and scrolls to its end.
         /// </summary>
