@@ -68,7 +68,7 @@ namespace CadastralIndex
 
         /// <summary>
         /// Draws the whole job on one page: crop to the selection if asked, then fit and centre in
-        /// the printable area.
+        /// the printable area (the margin bounds where that is empty).
         /// </summary>
         void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
@@ -100,6 +100,13 @@ namespace CadastralIndex
                                         (int)e.PageSettings.PrintableArea.Width);
             }
 
+            // Mono reports PrintableArea as empty; the margin bounds, already turned for
+            // landscape, stand in.
+            if (e.PageSettings.PrintableArea.IsEmpty)
+            {
+                destRect = e.MarginBounds;
+            }
+
             //Scale it up or down to fit the printable area
             double widthScale = (double)destRect.Width / (double)bmtmp.Width;
             double heightScale = (double)destRect.Height / (double)bmtmp.Height;
@@ -115,8 +122,9 @@ namespace CadastralIndex
             // fractional.
             float y = destRect.Top + (int)((destRect.Height - h) / 2f);
 
-            e.Graphics.DrawImage(bmtmp, new RectangleF(x, y, w, h),
-                new RectangleF(0f, 0f, bmtmp.Width, bmtmp.Height), GraphicsUnit.Pixel);
+            // The whole image goes straight into the box: Mono's overload with a source rectangle
+            // draws it about 1.39 times too large on a printer.
+            e.Graphics.DrawImage(bmtmp, new RectangleF(x, y, w, h));
             e.HasMorePages = false;
         }
 
@@ -147,6 +155,9 @@ namespace CadastralIndex
                 pd.BeginPrint += PrintDocument_BeginPrint;
                 pd.PrintPage += PrintDocument_PrintPage;
                 pd.PrinterSettings = printControl1.pSettings;
+                // Mono's PrintDocument keeps its own page settings; these carry the chosen paper,
+                // orientation and colour, and lead PrintPage back to pSettings.
+                pd.DefaultPageSettings = printControl1.pSettings.DefaultPageSettings;
                 pd.Print();
             }
 
@@ -295,6 +306,13 @@ namespace CadastralIndex
             Landscape = printerSettings.DefaultPageSettings.Landscape;
             PaperSize = printerSettings.DefaultPageSettings.PaperSize;
             PageMargins = printerSettings.DefaultPageSettings.PrintableArea;
+            // Mono reports PrintableArea as empty; the margin bounds (the paper less its
+            // margins, upright like PrintableArea) stand in.
+            if (PageMargins.IsEmpty)
+            {
+                Margins m = printerSettings.DefaultPageSettings.Margins;
+                PageMargins = RectangleF.FromLTRB(m.Left, m.Top, PaperSize.Width - m.Right, PaperSize.Height - m.Bottom);
+            }
             Recalculate();
         }
 
