@@ -151,13 +151,24 @@ namespace CadastralIndex.Tests
         }
     }
 
-    public class UpdateTests
+    public class UpdateTests : IDisposable
     {
-        private static SearchEngine CheckAt(string location, string versionText, out int raised)
+        private static void WriteSettings(string text)
         {
             Directory.CreateDirectory(ICS.Environment.DataFolder);
-            File.WriteAllText(ICS.Environment.DataFolder + "Settings.txt", "UpdateLocation=" + location);
+            File.WriteAllText(ICS.Environment.DataFolder + "Settings.txt", text);
             Settings.Load();
+        }
+
+        // Later tests start the program's engine, which must find no update location.
+        public void Dispose()
+        {
+            WriteSettings("");
+        }
+
+        private static SearchEngine CheckAt(string location, string versionText, out int raised)
+        {
+            WriteSettings("UpdateLocation=" + location);
             if (versionText != null)
             {
                 File.WriteAllText(Path.Combine(location, "version.txt"), versionText);
