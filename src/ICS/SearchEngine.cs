@@ -153,6 +153,11 @@ namespace ICS
                     }
                 }
             }
+            // Sorted once all discs are read, as one plan's sheets may lie on several.
+            foreach (var plan in plans.Values.SelectMany(list => list))
+            {
+                plan.Sheets.Sort((a, b) => a.Number.CompareTo(b.Number));
+            }
             Plans = plans;
             FoundDiscs = found;
             OnStartupStatus?.Invoke(this, new StartupStatusEventArgs(InitalStartupSteps.DoneDontTouch, LandDistrict.Districts.Length));
@@ -190,7 +195,6 @@ namespace ICS
                     list.Add(plan = new Plan { District = district, Reference = sheet.Plan });
                 }
                 plan.Sheets.Add(sheet);
-                plan.Sheets.Sort((a, b) => a.Number.CompareTo(b.Number));
             }
         }
 

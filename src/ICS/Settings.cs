@@ -51,7 +51,10 @@ namespace ICS
             }
         }
 
-        private static void Set(string key, string value)
+        /// <summary>
+        /// Stores the values and writes the file once.
+        /// </summary>
+        private static void Set(params (string Key, string Value)[] values)
         {
             lock (SettingsLock)
             {
@@ -59,7 +62,10 @@ namespace ICS
                 {
                     Load();
                 }
-                Values[key] = value;
+                foreach (var value in values)
+                {
+                    Values[value.Key] = value.Value;
+                }
                 Directory.CreateDirectory(Environment.DataFolder);
                 File.WriteAllLines(SettingsFile, Values.Select(kv => kv.Key + "=" + kv.Value));
             }
@@ -82,15 +88,13 @@ namespace ICS
         public static bool ViewWindowMaximized
         {
             get => Get("ViewWindowMaximized") == bool.TrueString;
-            set => Set("ViewWindowMaximized", value.ToString());
+            set => Set(("ViewWindowMaximized", value.ToString()));
         }
 
         public static void SetViewWindowPosition(Point location, Size size)
         {
-            Set("ViewFormLeft", location.X.ToString());
-            Set("ViewFormTop", location.Y.ToString());
-            Set("ViewFormWidth", size.Width.ToString());
-            Set("ViewFormHeight", size.Height.ToString());
+            Set(("ViewFormLeft", location.X.ToString()), ("ViewFormTop", location.Y.ToString()),
+                ("ViewFormWidth", size.Width.ToString()), ("ViewFormHeight", size.Height.ToString()));
         }
 
         /// <summary>
@@ -99,7 +103,7 @@ namespace ICS
         public static string SearchPaths
         {
             get => Get("SearchPaths");
-            set => Set("SearchPaths", value);
+            set => Set(("SearchPaths", value));
         }
 
         /// <summary>
@@ -121,7 +125,7 @@ namespace ICS
             var plans = RecentPlans;
             plans.Remove(plan);
             plans.Insert(0, plan);
-            Set("RecentPlans", string.Join(";", plans.Take(MaxRecentPlans)));
+            Set(("RecentPlans", string.Join(";", plans.Take(MaxRecentPlans))));
         }
     }
 }
