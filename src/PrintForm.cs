@@ -125,12 +125,13 @@ namespace CadastralIndex
             // The whole image goes straight into the box: Mono's overload with a source rectangle
             // draws it about 1.39 times too large on a printer.
             e.Graphics.DrawImage(bmtmp, new RectangleF(x, y, w, h));
+            if (bmtmp != SourceImage) bmtmp.Dispose();
             e.HasMorePages = false;
         }
 
         void PrintDocument_BeginPrint(object sender, PrintEventArgs e)
         {
-            printDocument1.OriginAtMargins = false;
+            ((PrintDocument)sender).OriginAtMargins = false;
         }
 
         /// <summary>
@@ -276,6 +277,7 @@ namespace CadastralIndex
                 // Setting null keeps the previous BWImage and ImageRectangle.
                 if (_Image != null)
                 {
+                    BWImage?.Dispose();
                     BWImage = MakeGrayscale3(value);
                     Recalculate();
                 }
@@ -338,24 +340,28 @@ namespace CadastralIndex
             {
                 //Work out the paper outline
                 Size imgSize = new Size(PaperSize.Width, PaperSize.Height);
+                RectangleF margins = PageMargins;
 
+                // In landscape the upright margins turn with the paper, as PrintPage turns them.
                 if (Landscape) imgSize = new Size(PaperSize.Height, PaperSize.Width);
+                if (Landscape) margins = new RectangleF(PageMargins.Top, PageMargins.Left, PageMargins.Height, PageMargins.Width);
+                SizeF paper = imgSize;
 
                 imgSize = ExpandToBound(imgSize, _ClientRectangle.Size, out double scale);
 
                 // The outline is centred in the client area. The margin box is then PrintableArea
-                // as a fraction of the paper. Example: left 25 on 850-wide paper in a 400-pixel
-                // outline sits 11 pixels in.
+                // as a fraction of the paper as it lies. Example: left 25 on 850-wide paper in a
+                // 400-pixel outline sits 11 pixels in.
                 PageOutline = new Rectangle(
                     _ClientRectangle.Left + (_ClientRectangle.Width - imgSize.Width) / 2,
                     _ClientRectangle.Top + (_ClientRectangle.Height - imgSize.Height) / 2, imgSize.Width, imgSize.Height);
 
                 //Work out the margins
                 PageMarginsRect = new Rectangle((int)(PageOutline.Left +
-                    (PageOutline.Width * (PageMargins.Left / PaperSize.Width))), (int)(PageOutline.Top + (PageOutline.Height *
-                    (PageMargins.Top / PaperSize.Height))), (int)(PageOutline.Width *
-                    ((PageMargins.Right - PageMargins.Left) / PaperSize.Width)), (int)(PageOutline.Height *
-                    ((PageMargins.Bottom - PageMargins.Top) / PaperSize.Height)));
+                    (PageOutline.Width * (margins.Left / paper.Width))), (int)(PageOutline.Top + (PageOutline.Height *
+                    (margins.Top / paper.Height))), (int)(PageOutline.Width *
+                    ((margins.Right - margins.Left) / paper.Width)), (int)(PageOutline.Height *
+                    ((margins.Bottom - margins.Top) / paper.Height)));
 
 
                 if (Image != null)
@@ -434,6 +440,7 @@ namespace CadastralIndex
                 //using the grayscale color matrix
                 g.DrawImage(original, new Rectangle(0, 0, original.Width, original.Height),
                     0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
+                attributes.Dispose();
             }
 
             // Each pixel becomes 0.3R + 0.59G + 0.11B in all three channels, with alpha kept. Pure

@@ -76,9 +76,10 @@ namespace CadastralIndex.Tests
             calc.Image = new Bitmap(1000, 500);
 
             Assert.Equal(new Rectangle(x, y, width, height), calc.PageOutline);
-            // 100 of 800 across and 100 of 1000 down, on each side.
+            // 100 of 800 across and 100 of 1000 down on each side, turned with the paper in landscape.
+            int across = landscape ? 10 : 8, down = landscape ? 8 : 10;
             var margins = calc.PageMarginsRect;
-            Assert.Equal(new Rectangle(x + width / 8, y + height / 10, width * 6 / 8, height * 8 / 10), margins);
+            Assert.Equal(new Rectangle(x + width / across, y + height / down, width * (across - 2) / across, height * (down - 2) / down), margins);
             // 1000x500 fills the box's width, keeps its shape and sits in the middle.
             var image = calc.ImageRectangle;
             Assert.Equal(new RectangleF(margins.X, image.Y, margins.Width, margins.Width / 2), image);
