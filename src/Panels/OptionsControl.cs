@@ -27,6 +27,7 @@ namespace CadastralIndex.Panels
                     listBox1.Items.Add(dlg.SelectedPath);
                 }
             }
+            dlg.Dispose();
             // This runs even when the dialog is cancelled or the path is already listed. It passes
             // the whole joined list, not just the chosen folder.
             Program.Engine.AddSearchLocation(SearchPathsOnForm);
@@ -72,15 +73,17 @@ namespace CadastralIndex.Panels
             }
             if (listBox1.SelectedItem != null)
             {
-                // The replacement changes only the list box. This handler passes nothing to the
-                // engine.
+                // The replacement goes into the list box, and the whole list back to the
+                // settings, as removal does.
                 var d = new FolderBrowserDialog { SelectedPath = (string)listBox1.SelectedItem };
                 if (d.ShowDialog(this) == DialogResult.OK)
                 {
                     listBox1.Items.Remove(listBox1.SelectedItem);
                     listBox1.Items.Add(d.SelectedPath);
                     listBox1.SelectedItem = d.SelectedPath;
+                    Program.Engine.SearchPathsInSettingsFile = SearchPathsOnForm;
                 }
+                d.Dispose();
             }
         }
 
