@@ -1,6 +1,7 @@
 using System;
 using System.Drawing.Text;
 using System.Drawing;
+using System.Runtime.InteropServices;
 
 namespace CadastralIndex
 {
@@ -11,6 +12,8 @@ namespace CadastralIndex
     {
 
         private static PrivateFontCollection pfc;
+
+        private static GCHandle fontData;
 
         /// <summary>
         /// Returns null when the resource cannot be loaded or holds no font family, so callers must
@@ -28,16 +31,11 @@ namespace CadastralIndex
                     {
                         pfc = new System.Drawing.Text.PrivateFontCollection();
                         var Bytes = Properties.Resources.square721;
-                        // AddMemoryFont needs a raw pointer, and fixed stops the array moving
-                        // during the call. This requires the project to be compiled with unsafe
-                        // code allowed.
-                        unsafe
-                        {
-                            fixed (byte* fixedPointer = Bytes)
-                            {
-                                pfc.AddMemoryFont((IntPtr)fixedPointer, Bytes.Length);
-                            }
-                        }
+                        // AddMemoryFont needs a raw pointer, and GDI+ reads the font from that
+                        // memory for as long as the collection lives, so the array stays pinned
+                        // for the life of the process.
+                        fontData = GCHandle.Alloc(Bytes, GCHandleType.Pinned);
+                        pfc.AddMemoryFont(fontData.AddrOfPinnedObject(), Bytes.Length);
                     }
                     if (pfc.Families.Length > 0)
                     {
