@@ -2,6 +2,7 @@ using ICS;
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using CadastralIndex.Panels;
 using CadastralIndex.UI;
@@ -36,6 +37,38 @@ namespace CadastralIndex.Tests
                 ClickAt(menu, menu.Height - 3 * 48 + 24);
                 Assert.Equal(new[] { typeof(OptionsControl) }, screens.Where(p => p.Visible).Select(p => p.GetType()));
                 Assert.Equal(5, screens.Count);
+            }
+        }
+
+        [Fact]
+        public void UpdateOfferedOnAWorkerThreadShowsInTheHeader()
+        {
+            var checks = Control.CheckForIllegalCrossThreadCalls;
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                using (var form = new MainForm())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    Exception error = null;
+                    var worker = new Thread(() =>
+                    {
+                        try { Call(form, typeof(MainForm), "Engine_OnUpdateAvailable", Program.Engine, EventArgs.Empty); }
+                        catch (Exception X) { error = X; }
+                    });
+                    worker.Start();
+                    while (worker.IsAlive)
+                    {
+                        Application.DoEvents();
+                    }
+                    Assert.Null(error);
+                    Assert.True(form.Controls.OfType<HeaderControl>().Single().ShowUpdateLink);
+                }
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = checks;
             }
         }
 
