@@ -198,7 +198,7 @@ namespace CadastralIndex
                 // Replaces the class style rather than OR-ing it in, so any base class styles are
                 // dropped and only the drop shadow stays. The form has no border, and this shadow
                 // is its only edge.
-                handleParam.ClassStyle = 0x00020000; //CS_DROPSHADOW
+                handleParam.ClassStyle |= 0x00020000; //CS_DROPSHADOW
                 return handleParam;
             }
         }

@@ -73,9 +73,9 @@ namespace CadastralIndex
                     proc.StartInfo = startInfo;
                     proc.Start();
                 }
-                catch
+                catch (Exception X)
                 {
-
+                    ICS.Environment.LogMessage("Can't start the installer: " + X.Message);
                 }
             }
         }

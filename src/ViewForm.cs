@@ -48,7 +48,7 @@ namespace CadastralIndex
             get
             {
                 CreateParams handleParam = base.CreateParams;
-                handleParam.ClassStyle = 0x00020000; //CS_DROPSHADOW
+                handleParam.ClassStyle |= 0x00020000; //CS_DROPSHADOW
                 return handleParam;
             }
         }

@@ -51,8 +51,8 @@ namespace CadastralIndex.Panels
                         System.Drawing.Rectangle screenRect = Screen.FromControl(this).WorkingArea;
                         viewForm.Width = (int)(screenRect.Width * 0.8f);
                         viewForm.Height = (int)(screenRect.Height * 0.8f);
-                        viewForm.Left = (screenRect.Width - viewForm.Width) / 2;
-                        viewForm.Top = (screenRect.Height - viewForm.Height) / 2;
+                        viewForm.Left = screenRect.Left + (screenRect.Width - viewForm.Width) / 2;
+                        viewForm.Top = screenRect.Top + (screenRect.Height - viewForm.Height) / 2;
                     }
                     catch
                     {

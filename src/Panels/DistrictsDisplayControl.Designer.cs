@@ -13,10 +13,10 @@ namespace CadastralIndex.Panels
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
-                TitleFont.Dispose();
-                components.Dispose();
+                TitleFont?.Dispose();
+                components?.Dispose();
             }
             base.Dispose(disposing);
         }

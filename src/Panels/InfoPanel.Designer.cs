@@ -17,9 +17,17 @@ namespace CadastralIndex.Panels
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
-                components.Dispose();
+                // Without the square font all three are the control's own Font, not theirs to
+                // dispose.
+                if (HeadingFont != Font)
+                {
+                    HeadingFont.Dispose();
+                    NormalFont.Dispose();
+                    BoldFont.Dispose();
+                }
+                components?.Dispose();
             }
             base.Dispose(disposing);
         }

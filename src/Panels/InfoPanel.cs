@@ -93,7 +93,7 @@ namespace CadastralIndex.Panels
         {
             e.Graphics.Clear(System.Drawing.Color.White);
             e.Graphics.DrawImage(LogoImage,new System.Drawing.RectangleF(
-                (ClientRectangle.Width - LogoImage.Width)/2,5,LogoImage.Height,LogoImage.Width),
+                (ClientRectangle.Width - LogoImage.Width)/2,5,LogoImage.Width,LogoImage.Height),
                 new System.Drawing.RectangleF(0,0,LogoImage.Width,LogoImage.Height),
                 System.Drawing.GraphicsUnit.Pixel);
             // Text starts 10 pixels below the logo. Each block then advances y by its line count
@@ -128,7 +128,7 @@ namespace CadastralIndex.Panels
                 BoldFont, System.Drawing.Brushes.Black, x, y, sformatc);
             y += BoldFont.Height * 3;
             e.Graphics.DrawString(
-               "Data sourced from Land Information New Zealand.\r\nCrown Copyright Reserved." + $"Images may have been reimaged for Landonline,\r\nincluding where the old plan has been amended.",
+               "Data sourced from Land Information New Zealand.\r\nCrown Copyright Reserved.\r\n" + $"Images may have been reimaged for Landonline,\r\nincluding where the old plan has been amended.",
                NormalFont, System.Drawing.Brushes.Black, x, y, sformatc);
         }
     }

@@ -13,14 +13,14 @@ namespace CadastralIndex.Panels
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
                 BoldFont.Dispose();
                 HeadingFont.Dispose();
                 NormalFont.Dispose();
                 ProgressPen.Dispose();
                 ProgressPenBack.Dispose();
-                components.Dispose();
+                components?.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -118,7 +118,7 @@ namespace CadastralIndex.Panels
 
             e.Graphics.DrawImage(BackgroundLogo,
                                 new RectangleF(ClientRectangle.Width - BackgroundLogo.Width + 10, 5,
-                                                               BackgroundLogo.Height, BackgroundLogo.Width),
+                                                               BackgroundLogo.Width, BackgroundLogo.Height),
                                                 new RectangleF(0, 0, BackgroundLogo.Width, BackgroundLogo.Height),
                                                 GraphicsUnit.Pixel);
 

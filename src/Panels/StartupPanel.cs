@@ -90,7 +90,7 @@ namespace CadastralIndex.Panels
             e.Graphics.Clear(Color.DarkGreen);
             e.Graphics.DrawImage(BackgroundLogo,
                             new RectangleF(ClientRectangle.Width - BackgroundLogo.Width + 10, 5,
-                                                           BackgroundLogo.Height, BackgroundLogo.Width),
+                                                           BackgroundLogo.Width, BackgroundLogo.Height),
                                             new RectangleF(0, 0, BackgroundLogo.Width, BackgroundLogo.Height),
                                             GraphicsUnit.Pixel);
             e.Graphics.DrawRectangle(Pens.Black, 0, 0, ClientRectangle.Width - 1, ClientRectangle.Height - 1);
