@@ -19,7 +19,7 @@ namespace CadastralIndex
         /// Returns null when the resource cannot be loaded or holds no font family, so callers must
         /// be ready for null.
         /// </summary>
-        public static FontFamily SqaureFont
+        public static FontFamily SquareFont
         {
             get
             {

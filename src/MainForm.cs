@@ -177,7 +177,7 @@ namespace CadastralIndex
             // Reads as (e.Step == DoneDontTouch) == false. The panel is re-shown for any step
             // except DoneDontTouch, so a late final status does not bring back a panel that
             // OnStartupComplete already hid.
-            if((startupStatusPanel.Visible == false) && (e.Step == InitalStartupSteps.DoneDontTouch == false))
+            if((startupStatusPanel.Visible == false) && (e.Step == InitialStartupSteps.DoneDontTouch == false))
             {
                 startupStatusPanel.Visible = true;
                 startupStatusPanel.BringToFront();

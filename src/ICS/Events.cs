@@ -14,7 +14,7 @@ namespace ICS
     /// <summary>
     /// The startup steps in order; DoneDontTouch is the last status of a scan.
     /// </summary>
-    public enum InitalStartupSteps
+    public enum InitialStartupSteps
     {
         FindingLibraryFiles,
         DoneDontTouch
@@ -35,14 +35,14 @@ namespace ICS
 
     public class StartupStatusEventArgs : EventArgs
     {
-        public InitalStartupSteps Step { get; private set; }
+        public InitialStartupSteps Step { get; private set; }
 
         /// <summary>
         /// The index in LandDistrict.Districts of the district being looked for.
         /// </summary>
         public int District { get; private set; }
 
-        public StartupStatusEventArgs(InitalStartupSteps step, int district)
+        public StartupStatusEventArgs(InitialStartupSteps step, int district)
         {
             Step = step;
             District = district;

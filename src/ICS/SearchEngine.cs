@@ -130,7 +130,7 @@ namespace ICS
             var found = new HashSet<string>();
             for (int district = 1; district < LandDistrict.Districts.Length; district++)
             {
-                OnStartupStatus?.Invoke(this, new StartupStatusEventArgs(InitalStartupSteps.FindingLibraryFiles, district));
+                OnStartupStatus?.Invoke(this, new StartupStatusEventArgs(InitialStartupSteps.FindingLibraryFiles, district));
                 OnStartupMessage?.Invoke(this, new MessageEventArgs("Looking for " + LandDistrict.GetName(district) + " library files..."));
                 for (int disc = 1; disc <= LandDistrict.GetDiscCount(district); disc++)
                 {
@@ -160,7 +160,7 @@ namespace ICS
             }
             Plans = plans;
             FoundDiscs = found;
-            OnStartupStatus?.Invoke(this, new StartupStatusEventArgs(InitalStartupSteps.DoneDontTouch, LandDistrict.Districts.Length));
+            OnStartupStatus?.Invoke(this, new StartupStatusEventArgs(InitialStartupSteps.DoneDontTouch, LandDistrict.Districts.Length));
             OnStartupComplete?.Invoke(this, EventArgs.Empty);
         }
 

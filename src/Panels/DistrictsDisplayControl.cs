@@ -12,7 +12,7 @@ namespace CadastralIndex.Panels
             InitializeComponent();
             if (TitleFont == null)
             {
-                var ff = FontManager.SqaureFont;
+                var ff = FontManager.SquareFont;
                 if (ff != null)
                 {
                     // TitleFont stays null without the square font. Painting then falls back to

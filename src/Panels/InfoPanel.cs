@@ -43,7 +43,7 @@ namespace CadastralIndex.Panels
         public InfoPanel()
         {
             InitializeComponent();
-            var ff = FontManager.SqaureFont;
+            var ff = FontManager.SquareFont;
             if (ff != null)
             {
                 // Without the square font, all three styles fall back to the one control font.

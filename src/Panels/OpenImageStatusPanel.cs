@@ -78,7 +78,7 @@ namespace CadastralIndex.Panels
 
         public OpenImageStatusPanel()
         {
-            var ff = FontManager.SqaureFont;
+            var ff = FontManager.SquareFont;
             if (ff != null)
             {
                 Font = new Font(ff, 12, FontStyle.Regular, GraphicsUnit.Pixel);

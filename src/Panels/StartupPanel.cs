@@ -53,7 +53,7 @@ namespace CadastralIndex.Panels
         {
             // Without the square font, the designer default font is kept as the base for the other
             // fonts.
-            var ff = FontManager.SqaureFont;
+            var ff = FontManager.SquareFont;
             if (ff != null)
             {
                 Font = new Font(ff, 12, FontStyle.Regular, GraphicsUnit.Pixel);

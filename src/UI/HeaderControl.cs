@@ -32,7 +32,7 @@ namespace CadastralIndex.UI
 
         public HeaderControl()
         {
-            var ff = FontManager.SqaureFont;
+            var ff = FontManager.SquareFont;
             TitleFont = new Font(ff ?? Font.FontFamily, 18, FontStyle.Regular, GraphicsUnit.Pixel);
             LinkFont = new Font(ff ?? Font.FontFamily, 14, FontStyle.Underline, GraphicsUnit.Pixel);
             BackColor = Color.DarkGreen;

@@ -30,7 +30,7 @@ namespace CadastralIndex.UI
 
         public SideMenuControl()
         {
-            var ff = FontManager.SqaureFont;
+            var ff = FontManager.SquareFont;
             if (ff != null)
             {
                 Font = new Font(ff, 14, FontStyle.Regular, GraphicsUnit.Pixel);

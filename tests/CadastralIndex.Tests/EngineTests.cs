@@ -37,7 +37,7 @@ namespace CadastralIndex.Tests
             }
             Assert.Equal(new[] { "CB01.zip", "OT02.zip" }, found);
             Assert.Equal(Enumerable.Range(1, 13), statuses.Select(s => s.District));
-            Assert.Equal(InitalStartupSteps.DoneDontTouch, statuses.Last().Step);
+            Assert.Equal(InitialStartupSteps.DoneDontTouch, statuses.Last().Step);
             Assert.Equal(1, completes);
         }
 
