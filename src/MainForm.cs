@@ -232,7 +232,7 @@ namespace CadastralIndex
             sideMenuControl1.ToggleMenuWidth();
         }
 
-        private void NewMainForm_Load(object sender, EventArgs e)
+        private void MainForm_Load(object sender, EventArgs e)
         {
             SideMenuItem MI;
             // Search starts selected to match the screen shown in Shown. Selected is set in the
@@ -265,7 +265,7 @@ namespace CadastralIndex
 
         }
 
-        private void NewMainForm_Shown(object sender, EventArgs e)
+        private void MainForm_Shown(object sender, EventArgs e)
         {
             headerControl1.BringToFront();
 
@@ -518,8 +518,8 @@ namespace CadastralIndex
             Name = "MainForm";
             Padding = new System.Windows.Forms.Padding(2);
             StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            Load += NewMainForm_Load;
-            Shown += NewMainForm_Shown;
+            Load += MainForm_Load;
+            Shown += MainForm_Shown;
             Resize += MainForm_Resize;
             ResumeLayout(false);
         }

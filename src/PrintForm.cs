@@ -52,7 +52,7 @@ namespace CadastralIndex
         {
             InitializeComponent();
 
-            printControl1.OnSettingsChanged += Calculator_OnUpdate;
+            printControl1.OnSettingsChanged += PrintControl1_OnSettingsChanged;
             printControl1.OnPrintDocument += PrintControl1_OnPrintDocument;
             printControl1.OnClose += PrintControl1_OnClose;
         }
@@ -72,14 +72,14 @@ namespace CadastralIndex
         /// </summary>
         void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Bitmap bmtmp = SourceImage;
+            Bitmap printImage = SourceImage;
 
             // Cropping needs both a stored area and Selection as the chosen range; otherwise the
             // full source image prints.
             if (PrintArea.Width > 0 && e.PageSettings.PrinterSettings.PrintRange == PrintRange.Selection)
             {
-                bmtmp = new Bitmap(PrintArea.Width, PrintArea.Height);
-                using (Graphics g = Graphics.FromImage(bmtmp))
+                printImage = new Bitmap(PrintArea.Width, PrintArea.Height);
+                using (Graphics g = Graphics.FromImage(printImage))
                 {
 
                     g.DrawImage(SourceImage, new Rectangle(0, 0, PrintArea.Width, PrintArea.Height), PrintArea, GraphicsUnit.Pixel);
@@ -108,14 +108,14 @@ namespace CadastralIndex
             }
 
             //Scale it up or down to fit the printable area
-            double widthScale = (double)destRect.Width / (double)bmtmp.Width;
-            double heightScale = (double)destRect.Height / (double)bmtmp.Height;
+            double widthScale = (double)destRect.Width / (double)printImage.Width;
+            double heightScale = (double)destRect.Height / (double)printImage.Height;
             // The smaller ratio fits both sides. Example: a 2000x1000 image in an 800x1050 box
             // gives 0.4 and 1.05, so 0.4 is used, drawn 800x400 and offset (1050-400)/2 = 325
             // down.
             float scale = (float)Math.Min(widthScale, heightScale);
-            float w = bmtmp.Width * scale;
-            float h = bmtmp.Height * scale;
+            float w = printImage.Width * scale;
+            float h = printImage.Height * scale;
             //Centre up
             float x = destRect.Left + (int)((destRect.Width - w) / 2f);
             // Only the centring offsets are truncated to whole units; width and height stay
@@ -124,8 +124,8 @@ namespace CadastralIndex
 
             // The whole image goes straight into the box: Mono's overload with a source rectangle
             // draws it about 1.39 times too large on a printer.
-            e.Graphics.DrawImage(bmtmp, new RectangleF(x, y, w, h));
-            if (bmtmp != SourceImage) bmtmp.Dispose();
+            e.Graphics.DrawImage(printImage, new RectangleF(x, y, w, h));
+            if (printImage != SourceImage) printImage.Dispose();
             e.HasMorePages = false;
         }
 
@@ -139,7 +139,7 @@ namespace CadastralIndex
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Calculator_OnUpdate(object sender, EventArgs e)
+        private void PrintControl1_OnSettingsChanged(object sender, EventArgs e)
         {
             printPreviewControl1.UpdatePreview(printControl1.pSettings, PrintArea);
             printPreviewControl1.Invalidate();
@@ -278,7 +278,7 @@ namespace CadastralIndex
                 if (_Image != null)
                 {
                     BWImage?.Dispose();
-                    BWImage = MakeGrayscale3(value);
+                    BWImage = MakeGrayscale(value);
                     Recalculate();
                 }
             }
@@ -339,22 +339,22 @@ namespace CadastralIndex
             if (_ClientRectangle.Width > 0 && PaperSize != null)
             {
                 //Work out the paper outline
-                Size imgSize = new Size(PaperSize.Width, PaperSize.Height);
+                Size pageSize = new Size(PaperSize.Width, PaperSize.Height);
                 RectangleF margins = PageMargins;
 
                 // In landscape the upright margins turn with the paper, as PrintPage turns them.
-                if (Landscape) imgSize = new Size(PaperSize.Height, PaperSize.Width);
+                if (Landscape) pageSize = new Size(PaperSize.Height, PaperSize.Width);
                 if (Landscape) margins = new RectangleF(PageMargins.Top, PageMargins.Left, PageMargins.Height, PageMargins.Width);
-                SizeF paper = imgSize;
+                SizeF paper = pageSize;
 
-                imgSize = ExpandToBound(imgSize, _ClientRectangle.Size, out double scale);
+                pageSize = ExpandToBound(pageSize, _ClientRectangle.Size, out double scale);
 
                 // The outline is centred in the client area. The margin box is then PrintableArea
                 // as a fraction of the paper as it lies. Example: left 25 on 850-wide paper in a
                 // 400-pixel outline sits 11 pixels in.
                 PageOutline = new Rectangle(
-                    _ClientRectangle.Left + (_ClientRectangle.Width - imgSize.Width) / 2,
-                    _ClientRectangle.Top + (_ClientRectangle.Height - imgSize.Height) / 2, imgSize.Width, imgSize.Height);
+                    _ClientRectangle.Left + (_ClientRectangle.Width - pageSize.Width) / 2,
+                    _ClientRectangle.Top + (_ClientRectangle.Height - pageSize.Height) / 2, pageSize.Width, pageSize.Height);
 
                 //Work out the margins
                 PageMarginsRect = new Rectangle((int)(PageOutline.Left +
@@ -367,11 +367,11 @@ namespace CadastralIndex
                 if (Image != null)
                 {
                     //Work out the image position
-                    float frameArea = PageMarginsRect.Width;
+                    float frameWidth = PageMarginsRect.Width;
                     float frameHeight = PageMarginsRect.Height;
 
                     //Scale so that it'll fit
-                    float ratiow = frameArea / Image.Width;
+                    float ratiow = frameWidth / Image.Width;
                     float ratioh = frameHeight / Image.Height;
                     // Example: a 1000x800 image in a 380x500 margin box gives ratios 0.38 and
                     // 0.625, so it is drawn 380x304 and offset 98 down.
@@ -380,7 +380,7 @@ namespace CadastralIndex
                     int h = (int)(Image.Height * ratio);
 
                     //Align it and centre it
-                    int x = PageMarginsRect.Left + (int)((frameArea - w) / 2);
+                    int x = PageMarginsRect.Left + (int)((frameWidth - w) / 2);
                     int y = PageMarginsRect.Top + (int)((frameHeight - h) / 2);
 
                     ImageRectangle = new RectangleF(x, y, w, h);
@@ -412,7 +412,7 @@ namespace CadastralIndex
         /// </summary>
         /// <param name="original"></param>
         /// <returns></returns>
-        public static Bitmap MakeGrayscale3(Bitmap original)
+        public static Bitmap MakeGrayscale(Bitmap original)
         {
             //create a blank bitmap the same size as original
             Bitmap newBitmap = new Bitmap(original.Width, original.Height);

@@ -22,7 +22,7 @@ namespace CadastralIndex.Panels
             }
         }
 
-        private System.Drawing.Brush TransparentBrushB = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(192, 64, 64, 64));
+        private System.Drawing.Brush TransparentBrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(192, 64, 64, 64));
 
         private void DistrictsDisplay_Paint(object sender,
             System.Windows.Forms.PaintEventArgs e)
@@ -57,7 +57,7 @@ namespace CadastralIndex.Panels
                 var s2 = e.Graphics.MeasureString(s.Trim(), TitleFont??Font);
                 // The label backing is sized from the trimmed name and drawn at alpha 192, so the
                 // disc colours show faintly through.
-                e.Graphics.FillRectangle(TransparentBrushB,new System.Drawing.RectangleF(2, 2 +height*(di-1),s2.Width,s2.Height));
+                e.Graphics.FillRectangle(TransparentBrush,new System.Drawing.RectangleF(2, 2 +height*(di-1),s2.Width,s2.Height));
                 e.Graphics.DrawString(LandDistrict.GetName(di),
                       TitleFont??Font, System.Drawing.Brushes.White, 2, 2 + height * (di - 1));
             }

@@ -42,7 +42,7 @@ namespace CadastralIndex.Panels
             this.Margin = new System.Windows.Forms.Padding(48, 22, 48, 22);
             this.Name = "OpenImageStatusPanel";
             this.Size = new System.Drawing.Size(376, 163);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.InitialUpdatePanel_Paint);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.OpenImageStatusPanel_Paint);
             this.ResumeLayout(false);
 
         }

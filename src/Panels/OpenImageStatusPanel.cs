@@ -103,7 +103,7 @@ namespace CadastralIndex.Panels
             }
         }
 
-        private void InitialUpdatePanel_Paint(object sender, PaintEventArgs e)
+        private void OpenImageStatusPanel_Paint(object sender, PaintEventArgs e)
         {
             var heading = "Opening Image Library...";
             if (ErrorFlag)

@@ -34,13 +34,13 @@ namespace CadastralIndex.Panels
         {
             this.SuspendLayout();
             // 
-            // InitialUpdatePanel
+            // StartupPanel
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
-            this.Name = "InitialUpdatePanel";
+            this.Name = "StartupPanel";
             this.Size = new System.Drawing.Size(675, 542);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.InitialUpdatePanel_Paint);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.StartupPanel_Paint);
             this.ResumeLayout(false);
 
         }

@@ -85,7 +85,7 @@ namespace CadastralIndex.Panels
             Invalidate();
         }
 
-        private void InitialUpdatePanel_Paint(object sender, PaintEventArgs e)
+        private void StartupPanel_Paint(object sender, PaintEventArgs e)
         {
             e.Graphics.Clear(Color.DarkGreen);
             e.Graphics.DrawImage(BackgroundLogo,
