@@ -82,8 +82,8 @@ namespace CadastralIndex
         internal void MouseWheelZoom(MouseEventArgs e)
         {
             //convert the point to get the x and y in the source as well - as we want the zoom to centre on the point you are cursoring over
-            var picX = (float)ConvertToPictureX(e.X);
-            var picY = (float)ConvertToPictureY(e.Y);
+            var picX = ConvertToPictureX(e.X);
+            var picY = ConvertToPictureY(e.Y);
 
             if (e.Delta > 0)
             {
@@ -103,7 +103,7 @@ namespace CadastralIndex
         {
             //remember the buffer graphics may not start at the left because of the control borders
             //deduce the margin
-            x = (int)Math.Ceiling((double)((x - MarginX - Parent.ClientRectangle.Left) / CurrentScale));
+            x = (int)Math.Ceiling((x - MarginX - Parent.ClientRectangle.Left) / CurrentScale);
             if (x < 0)
             {
                 return 0;
@@ -117,7 +117,7 @@ namespace CadastralIndex
         }
         public int ConvertToPictureY(int y)
         {
-            y = (int)Math.Ceiling((double)((y - MarginY - Parent.ClientRectangle.Top) / CurrentScale));
+            y = (int)Math.Ceiling((y - MarginY - Parent.ClientRectangle.Top) / CurrentScale);
             if (y < 0)
             {
                 return 0;

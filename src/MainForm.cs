@@ -174,10 +174,9 @@ namespace CadastralIndex
                 this.Invoke(new StartupStatusEventHandler(Engine_OnStartupStatus), sender, e);
                 return;
             }
-            // Reads as (e.Step == DoneDontTouch) == false. The panel is re-shown for any step
-            // except DoneDontTouch, so a late final status does not bring back a panel that
-            // OnStartupComplete already hid.
-            if((startupStatusPanel.Visible == false) && (e.Step == InitialStartupSteps.DoneDontTouch == false))
+            // The panel is re-shown for any step except DoneDontTouch, so a late final status does
+            // not bring back a panel that OnStartupComplete already hid.
+            if(!startupStatusPanel.Visible && e.Step != InitialStartupSteps.DoneDontTouch)
             {
                 startupStatusPanel.Visible = true;
                 startupStatusPanel.BringToFront();
@@ -195,9 +194,8 @@ namespace CadastralIndex
             get
             {
                 CreateParams handleParam = base.CreateParams;
-                // Replaces the class style rather than OR-ing it in, so any base class styles are
-                // dropped and only the drop shadow stays. The form has no border, and this shadow
-                // is its only edge.
+                // Adds the drop shadow to the base class styles. The form has no border, and this
+                // shadow is its only edge.
                 handleParam.ClassStyle |= 0x00020000; //CS_DROPSHADOW
                 return handleParam;
             }

@@ -40,7 +40,7 @@ namespace CadastralIndex
             printPreviewControl1.Setup(bitmap, rect, overrideSelected);
 
             //Is black and white?
-            printControl1.IsColourImage = !(bitmap.PixelFormat == PixelFormat.Format1bppIndexed);
+            printControl1.IsColourImage = bitmap.PixelFormat != PixelFormat.Format1bppIndexed;
             // The selection is printed unless the caller overrides it and there is no area to fall
             // back on.
             printControl1.PrintSelected = !overrideSelected || rect.Width > 0;
@@ -92,7 +92,7 @@ namespace CadastralIndex
                                                (int)e.PageSettings.PrintableArea.Height);
 
             // In landscape the printable box is swapped so its long side runs across the page.
-            if (e.PageSettings.Landscape == true)
+            if (e.PageSettings.Landscape)
             {
                 destRect = new Rectangle((int)e.PageSettings.PrintableArea.Top,
                                         (int)e.PageSettings.PrintableArea.Left,
@@ -108,8 +108,8 @@ namespace CadastralIndex
             }
 
             //Scale it up or down to fit the printable area
-            double widthScale = (double)destRect.Width / (double)printImage.Width;
-            double heightScale = (double)destRect.Height / (double)printImage.Height;
+            double widthScale = (double)destRect.Width / printImage.Width;
+            double heightScale = (double)destRect.Height / printImage.Height;
             // The smaller ratio fits both sides. Example: a 2000x1000 image in an 800x1050 box
             // gives 0.4 and 1.05, so 0.4 is used, drawn 800x400 and offset (1050-400)/2 = 325
             // down.

@@ -17,7 +17,7 @@ namespace CadastralIndex
         [STAThread]
         static void Main()
         {
-            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
+            AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
             Application.ThreadException += Application_ThreadException;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
@@ -38,7 +38,7 @@ namespace CadastralIndex
             }
             // The installer runs after the window has closed and before the process exits, so it
             // does not have to replace files of a running UI.
-            if( (Engine.UpdateDetails != null) && (Engine.UpdateDetails.RunRequested == true))
+            if( (Engine.UpdateDetails != null) && Engine.UpdateDetails.RunRequested)
             {
                 // LogsFolder is joined without a separator, so it has to end with one already.
                 string LogFile = ICS.Environment.LogsFolder + "Upgrade-" + Engine.UpdateDetails.UpdateToVersion + ".log";
@@ -87,7 +87,6 @@ namespace CadastralIndex
         private static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
         {
             MessageBox.Show(e.Exception.Message + "\r\n\r\n" + e.Exception.StackTrace + "\r\n\r\n", "Opps! An unhandled Error occured.", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            return;
         }
 
         /// <summary>
@@ -97,7 +96,6 @@ namespace CadastralIndex
         {
             Exception ex = (Exception)e.ExceptionObject;
             MessageBox.Show(ex.Message + "\r\n\r\n" + ex.StackTrace + "\r\n\r\n", "Opps! An unhandled Error occured.", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-            return;
         }
 
         public static string GetVersion()
