@@ -69,8 +69,10 @@ namespace CadastralIndex
         {
             // try to register
 
-            var F = new KeyForm();
-            F.ShowDialog(this);
+            using (var F = new KeyForm())
+            {
+                F.ShowDialog(this);
+            }
 
             if(!SearchEngine.IsDemo)
             {
